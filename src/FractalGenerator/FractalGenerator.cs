@@ -76,6 +76,11 @@ namespace FractalGenerator
             }
         }
 
+        private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            MessageBox.Show(this, "Fractal Generator", "About");
+        }
+
         protected override void Dispose(bool disposing)
         {
             // components is never assigned in InitializeComponent, so it can be null here.
@@ -144,6 +149,7 @@ namespace FractalGenerator
             this.aboutToolStripMenuItem.Name = "aboutToolStripMenuItem";
             this.aboutToolStripMenuItem.Size = new System.Drawing.Size(107, 22);
             this.aboutToolStripMenuItem.Text = "About";
+            this.aboutToolStripMenuItem.Click += new System.EventHandler(this.aboutToolStripMenuItem_Click);
             // 
             // FractalGenerator
             // 
