@@ -366,22 +366,22 @@ namespace FractalGenerator
             tasks = new RenderTask[options.nThreads];
             threads = new Thread[options.nThreads];
 
-            // Every band covers the same domain height, but pixel rows use integer division, e.g.
-            // yRes 600 with 7 threads gives 85 rows per band and 90 for the last.
-            double deltaheight = domain.Height / options.nThreads;
+            // Pixel rows use integer division, e.g. yRes 600 with 7 threads gives 85 rows per band
+            // and 90 for the last; each band covers the domain height of its own rows.
+            double deltaheight = domain.Height / options.yRes;
             steps = options.yRes / options.nThreads;
 
             for (int i = 0; i < options.nThreads; i++) // Create and start a render task for each thread
             {
                 Domain addressSpace = new Domain();
 
-                addressSpace.X = domain.X;
-                addressSpace.Y = domain.Y - i * deltaheight;
-                addressSpace.Width = domain.Width;
-                addressSpace.Height = deltaheight;
-
                 // Depending on options.nThreads steps might not be an integer since yRes/nThreads, in this case we want the last thread to fill in the remaining pixels
                 int rows = i < options.nThreads - 1 ? steps : options.yRes - steps * i; 
+
+                addressSpace.X = domain.X;
+                addressSpace.Y = domain.Y - steps * i * deltaheight;
+                addressSpace.Width = domain.Width;
+                addressSpace.Height = rows * deltaheight;
 
                 // Each band is rendered at AA times the resolution on both axes.
                 tasks[i] = new RenderTask(generator, addressSpace, options.xRes * options.AA, rows * options.AA);
