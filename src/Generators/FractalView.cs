@@ -49,6 +49,7 @@ namespace FractalGenerator
         private Options options;
         private Generators.IGenerator generator;
         private Rectangle zoomArea;
+        private Point zoomStart;
         private bool traceSel;
         private bool selecting;
 
@@ -261,6 +262,7 @@ namespace FractalGenerator
             if (currentImage == history.Count - 1) // Allow the user to zoom in only if the current image is the last
             {
                 zoomArea = new Rectangle(e.X, e.Y, 0, 0);
+                zoomStart = e.Location;
                 traceSel = true;
                 selecting = true;
             }
@@ -269,9 +271,9 @@ namespace FractalGenerator
 
         private void pbxImage_MouseUp(object sender, MouseEventArgs e)
         {
-            // A click without a drag leaves a zero-size rectangle; hiding it keeps Zoom from
-            // acting on it.
-            if (selecting && e.X == zoomArea.X && e.Y == zoomArea.Y)
+            // A release at the press point is a click without a drag; hiding its zero-size
+            // rectangle keeps Zoom from acting on it.
+            if (selecting && e.X == zoomStart.X && e.Y == zoomStart.Y)
             {   // This happens if the user clicked on the picturebox without dragging the mouse and letting go
                 traceSel = false; // Do not draw the rectangle
             }
@@ -305,12 +307,12 @@ namespace FractalGenerator
         {
             if (selecting) // Is the user actively trying to zoom?
             {
-                // Normalise so width and height stay non-negative whichever way the mouse is
-                // dragged.
-                int left = Math.Min(zoomArea.Left, e.X);
-                int right = Math.Max(zoomArea.Left, e.X);
-                int top = Math.Min(zoomArea.Top, e.Y);
-                int bottom = Math.Max(zoomArea.Top, e.Y);
+                // Span from the press point to the mouse, normalised so width and height stay
+                // non-negative whichever way the mouse is dragged.
+                int left = Math.Min(zoomStart.X, e.X);
+                int right = Math.Max(zoomStart.X, e.X);
+                int top = Math.Min(zoomStart.Y, e.Y);
+                int bottom = Math.Max(zoomStart.Y, e.Y);
 
                 zoomArea = new Rectangle(left, top, right - left, bottom - top);
                 pbxImage.Invalidate(); // Show the draw rectangle
@@ -340,9 +342,9 @@ namespace FractalGenerator
             // gives an offset of 1.0.
             zoomDomain.X = domain.X + domain.Width / options.xRes * zoomArea.X;
             zoomDomain.Y = domain.Y - domain.Height / options.yRes * zoomArea.Y; // Negative since we want to go down and not up
-            // The zoom factor is an integer quotient, e.g. xRes 800 and a 300 px selection gives
-            // 2, so the new width is half the old. Max avoids dividing by zero.
-            zoomDomain.Width = domain.Width / (options.xRes / Math.Max(zoomArea.Width, 1));
+            // The new width is the selected share of the old, e.g. xRes 800 and a 300 px selection
+            // gives 3/8 of it. Max avoids dividing by zero.
+            zoomDomain.Width = domain.Width / ((double)options.xRes / Math.Max(zoomArea.Width, 1));
             // The selection's own height is ignored.
             zoomDomain.Height = zoomDomain.Width * (domain.Height / domain.Width); // This is to preserve the domains aspect ratio
 
@@ -505,7 +507,7 @@ namespace FractalGenerator
             }
 
             pbxImage.Image = history[currentImage];
-            tsslIndex.Text = String.Format("Image {0} /{1}", currentImage+1, history.Count); // Update the image number
+            tsslIndex.Text = String.Format("Image {0}/{1}", currentImage+1, history.Count); // Update the image number
         }
     }
 
