@@ -33,6 +33,7 @@ namespace Generators
             Graphics graphics = Graphics.FromImage(map);
             // White background; only the points that are reached get painted black.
             graphics.FillRectangle(Brushes.White, new Rectangle(0, 0, resx, resy));
+            graphics.Dispose();
             double width = domain.Width;
 
             double xStep = width / resx;

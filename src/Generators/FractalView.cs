@@ -284,7 +284,7 @@ namespace FractalGenerator
         {
             if (traceSel) // Should the user be able to see the rectangle?
             {
-                e.Graphics.DrawRectangle(new Pen(Brushes.White), zoomArea);
+                e.Graphics.DrawRectangle(Pens.White, zoomArea);
             }
             if (selecting) // The panel that shows the domain under consideration should only appear if the user is selecting 
             { // Note that mouse up-event also goes through a render cycle
@@ -300,6 +300,8 @@ namespace FractalGenerator
                 
                 e.Graphics.FillRectangle(Brushes.DarkGray, new Rectangle(10, 10, (int)size.Width + 6, (int)size.Height + 6));
                 e.Graphics.DrawString(text, font, Brushes.White, new PointF(13, 13));
+                font.Dispose();
+                brush.Dispose();
             }
         }
 
@@ -406,6 +408,7 @@ namespace FractalGenerator
                 graphicImage.DrawImage(tasks[i].Output, new Rectangle(0, steps * i * options.AA, options.xRes * options.AA, tasks[i].ResY));
                 tasks[i].Output.Dispose(); // We do not need these anymore, release the memory!
             }
+            graphicImage.Dispose();
 
             if (options.AA > 1) // Should we generate thte image at a higher resolution and then downsampling it using bicubic interpolation?
             {
@@ -414,6 +417,7 @@ namespace FractalGenerator
                 graphicImage.InterpolationMode = InterpolationMode.High;
 
                 graphicImage.DrawImage(image, new Rectangle(0, 0, options.xRes, options.yRes));
+                graphicImage.Dispose();
 
                 image.Dispose();
                 image = resizedImage;
@@ -462,6 +466,7 @@ namespace FractalGenerator
                         
             if (history.Count >= history.Capacity)
             {
+                history[0].Dispose();
                 history.RemoveAt(0); // Free memory by removing "old" objects
             }
 
