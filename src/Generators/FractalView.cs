@@ -292,8 +292,6 @@ namespace FractalGenerator
 
                 zoomDomain = ComputeDomain();
 
-                Brush brush = new SolidBrush(Color.White);
-
                 string text = zoomDomain.ToString();
                 Font font = new Font(FontFamily.GenericMonospace, 12);
                 SizeF size = e.Graphics.MeasureString(text, font);
@@ -301,7 +299,6 @@ namespace FractalGenerator
                 e.Graphics.FillRectangle(Brushes.DarkGray, new Rectangle(10, 10, (int)size.Width + 6, (int)size.Height + 6));
                 e.Graphics.DrawString(text, font, Brushes.White, new PointF(13, 13));
                 font.Dispose();
-                brush.Dispose();
             }
         }
 
