@@ -46,10 +46,7 @@ namespace FractalGenerator
                 gen.AutoSize = false;
                 gen.Width = 100;
                 gen.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-
-                // The key must match the Name given in InitializeComponent, which has already run.
-                ToolStripMenuItem menuItem = (ToolStripMenuItem)this.mainMenu.Items["generatorsMenuItem"];
-                menuItem.DropDownItems.Add(gen);
+                this.generatorsMenuItem.DropDownItems.Add(gen);
             }
         }
 

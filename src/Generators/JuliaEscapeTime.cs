@@ -90,11 +90,11 @@ namespace Generators
         protected virtual Color Shade(int iterations, Complex z)
         {
             // Same bands as MandelbrotEscapeTime; every channel stays at or below 254.
-            double r = (iterations % 32) * 7;
-            double g = (iterations % 16) * 14;
-            double b = (iterations % 128) * 2;
+            int r = (iterations % 32) * 7;
+            int g = (iterations % 16) * 14;
+            int b = (iterations % 128) * 2;
 
-            return Color.FromArgb((int) r, (int) g, (int) b);
+            return Color.FromArgb(r, g, b);
         }
 
         // Clamps a value to a range

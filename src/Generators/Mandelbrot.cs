@@ -92,7 +92,7 @@ namespace Generators
             double log_zn = Math.Log(Complex.Modulus(z));
             double nu = Math.Log(log_zn) / Math.Log(2);
             double rn = iterations + 1 - nu;
-            double d = (double) rn / this.maxIterations;
+            double d = rn / this.maxIterations;
 
             double alpha = 0.8;
             d = Clamp(d, 0.0, 1.0);

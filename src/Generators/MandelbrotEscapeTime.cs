@@ -26,10 +26,10 @@ namespace Generators
         /// </summary>
         protected override Color Shade(int iterations, Complex z)
         {
-            double r = (iterations % 32) * 7;
-            double g = (iterations % 16) * 14;
-            double b = (iterations % 128) * 2;
-            return Color.FromArgb((int) r, (int) g, (int) b);
+            int r = (iterations % 32) * 7;
+            int g = (iterations % 16) * 14;
+            int b = (iterations % 128) * 2;
+            return Color.FromArgb(r, g, b);
         }
     }
 }
