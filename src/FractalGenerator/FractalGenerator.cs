@@ -40,13 +40,13 @@ namespace FractalGenerator
             base.OnLoad(e);
             foreach (IGenerator g in this.generators)
             {
-                ToolStripItem gen = new ToolStripButton(g.GetName());
-                gen.Tag = g;
-                gen.Click += new EventHandler(this.generator_Click);
-                gen.AutoSize = false;
-                gen.Width = 100;
-                gen.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-                this.generatorsMenuItem.DropDownItems.Add(gen);
+                ToolStripItem item = new ToolStripButton(g.GetName());
+                item.Tag = g;
+                item.Click += new EventHandler(this.generator_Click);
+                item.AutoSize = false;
+                item.Width = 100;
+                item.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+                this.generatorsMenuItem.DropDownItems.Add(item);
             }
         }
 

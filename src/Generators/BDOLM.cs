@@ -41,24 +41,24 @@ namespace Generators
             for (int col = 0; col < resx; col++)
             {
                 double x = domain.X + col * xStep;
-                double initial = 0.5;
+                double population = 0.5;
 
                 // The first 100 iterates are discarded so that transients from the start value 0.5
                 // do not show.
                 for (int i = 0; i < 100; i++)
                 {
-                    initial = x * initial * (1 - initial);
+                    population = x * population * (1 - population);
                 }
 
                 for (int i = 0; i < 1000; i++)
                 {
-                    initial = x * initial * (1 - initial);
+                    population = x * population * (1 - population);
 
                     // The strict bounds keep the row within 0..resy-1. With resy 400 and the
                     // default domain, 0.75 lands on row 399-300 = 99.
-                    if (initial < domain.Y && initial > domain.Y - domain.Height)
+                    if (population < domain.Y && population > domain.Y - domain.Height)
                     {
-                        double diff = initial - (domain.Y - domain.Height);
+                        double diff = population - (domain.Y - domain.Height);
                         map.SetPixel(col, resy - 1 - (int)(diff * (resy / domain.Height)), Color.Black);
                     }
                 }

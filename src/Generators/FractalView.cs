@@ -354,7 +354,7 @@ namespace FractalGenerator
         {
             DateTime start;
             DateTime stop;
-            int steps; // # pixel columns handled by each thread
+            int steps; // # pixel rows handled by each thread
 
             start = DateTime.Now;            
 
@@ -374,18 +374,18 @@ namespace FractalGenerator
 
             for (int i = 0; i < options.nThreads; i++) // Create and start a render task for each thread
             {
-                Domain addressSpace = new Domain();
+                Domain band = new Domain();
 
                 // Depending on options.nThreads steps might not be an integer since yRes/nThreads, in this case we want the last thread to fill in the remaining pixels
                 int rows = i < options.nThreads - 1 ? steps : options.yRes - steps * i; 
 
-                addressSpace.X = domain.X;
-                addressSpace.Y = domain.Y - steps * i * deltaheight;
-                addressSpace.Width = domain.Width;
-                addressSpace.Height = rows * deltaheight;
+                band.X = domain.X;
+                band.Y = domain.Y - steps * i * deltaheight;
+                band.Width = domain.Width;
+                band.Height = rows * deltaheight;
 
                 // Each band is rendered at AA times the resolution on both axes.
-                tasks[i] = new RenderTask(generator, addressSpace, options.xRes * options.AA, rows * options.AA);
+                tasks[i] = new RenderTask(generator, band, options.xRes * options.AA, rows * options.AA);
                 threads[i] = new System.Threading.Thread(new System.Threading.ThreadStart(tasks[i].DoWork));
                 threads[i].Start();
             }
